@@ -21,10 +21,11 @@ namespace DemandDemo
         private void AccessFiles()
         {
             // Place the input into a stream.
-            StreamReader sr = new StreamReader(@"c:\CASDemo\testfile.txt");
-
-            // Output the results.
-            Console.Write(sr.ReadToEnd() + "\n");
+            using (StreamReader sr = new StreamReader(@"c:\CASDemo\testfile.txt"))
+            {
+                // Output the results.
+                Console.Write(sr.ReadToEnd() + "\n");
+            }
         }
 
         private void CallMethod()
