@@ -40,7 +40,7 @@ namespace GenericPrincipalDemo
 
         /// <summary>
         /// The Demand checks Thread.CurrentPrincipal when Manage is called, so it must run after
-        /// line 22; the roles are Adviser and Teller, so it throws SecurityException.
+        /// the principal is set; the roles are Adviser and Teller, so it throws SecurityException.
         /// </summary>
         [PrincipalPermission(SecurityAction.Demand, Role = "Manager")]
         private static void Manage()
