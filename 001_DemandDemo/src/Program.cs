@@ -36,10 +36,9 @@ namespace DemandDemo
 
                 //Create an instance of the RiskyType in the restricted domain
                 Console.WriteLine("RiskyType object in RESTRICTED APPDOMAIN");
-                Object obj = restrictedDomain.CreateInstanceAndUnwrap("Risky", "Risky.RiskyType");
                 // The cast succeeds only if RiskyType derives from MarshalByRefObject or is
                 // serializable; calls then run under the restricted domain's evidence.
-                RiskyType restrictedOperator = (RiskyType)obj;
+                RiskyType restrictedOperator = (RiskyType)restrictedDomain.CreateInstanceAndUnwrap("Risky", "Risky.RiskyType");
 
                 //Make the call
                 //first low risk

@@ -63,7 +63,7 @@ namespace RequestMinimumDemo
             }
             catch (System.IO.FileLoadException fe)
             {
-                Console.WriteLine(fe.Message.ToString());
+                Console.WriteLine(fe.Message);
             }
             finally
             {
